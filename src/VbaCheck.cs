@@ -1,0 +1,219 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Diagnostics;
+
+namespace CadSign
+{
+    public class VbaCheck : Form
+    {
+        #region
+
+        private const int WM_NCHITTEST = 0x0084;
+        private const int HTCLIENT = 0x0001;
+        private const int HTCAPTION = 0x0002;
+
+        #endregion
+
+        #region
+
+        private readonly string vbaLink;
+
+        #endregion
+
+        private IContainer components;
+        private Button btnClose;
+        private LinkLabel lnkVbaDwonload;
+        private Label labPrompt;
+        private Label label1;
+        private Label label2;
+
+        protected override void WndProc(ref Message m)
+        {
+            switch (m.Msg)
+            {
+                case WM_NCHITTEST:
+                    {
+                        // The default handler must run first so m.Result holds its hit-test
+                        // answer.
+                        base.WndProc(ref m);
+
+                        // Only plain client-area hits are turned into caption hits, so dragging
+                        // anywhere on the form's surface moves the borderless window; child
+                        // controls answer their own hit tests and stay clickable.
+                        if ((int)m.Result == HTCLIENT)
+                        {
+                            m.Result = (IntPtr)HTCAPTION;
+                        }
+
+                        break;
+                    }
+
+                default:
+                    base.WndProc(ref m);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The link is opened only when the download link is clicked; LoadLinkVisble false hides
+        /// that link.
+        /// </summary>
+        public VbaCheck(string prompt, string link,bool LoadLinkVisble)
+        {
+            this.InitializeComponent();
+            this.labPrompt.Text = prompt;
+            this.vbaLink = link;
+            this.lnkVbaDwonload.Visible = LoadLinkVisble;
+        }
+
+        #region
+
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void lnkVbaDwonload_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            Process.Start(this.vbaLink);
+            Close();
+        }
+        #endregion
+
+        private void VbaCheck_Load(object sender, EventArgs e)
+        {
+            // The link has tab index 0 and would take first focus; when it is hidden, the exit
+            // button gets focus instead.
+            if (!lnkVbaDwonload.Visible)
+            {
+                btnClose.Focus();
+            }
+        }
+
+        private void label2_MouseEnter(object sender, EventArgs e)
+        {
+            // Swaps the close icon to its hover image; MouseLeave restores the normal one.
+            Label a = sender as Label;
+            a.Image = Properties.Resources.login_closed_hov;
+        }
+
+        private void label2_MouseLeave(object sender, EventArgs e)
+        {
+            Label a = sender as Label;
+            a.Image = Properties.Resources.login_closed;
+        }
+
+        private void label2_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        private void lnkVbaDwonload_Click(object sender, EventArgs e)
+        {
+            Process.Start(this.vbaLink);
+            Close();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.btnClose = new Button();
+            this.lnkVbaDwonload = new LinkLabel();
+            this.labPrompt = new Label();
+            this.label1 = new Label();
+            this.label2 = new Label();
+            this.SuspendLayout();
+            // 
+            // btnClose
+            // 
+            this.btnClose.BackgroundImage = Properties.Resources.btn_gb;
+            this.btnClose.DialogResult = DialogResult.Cancel;
+            this.btnClose.Font = new Font("宋体", 11F);
+            this.btnClose.Location = new Point(162, 162);
+            this.btnClose.Name = "btnClose";
+            this.btnClose.Size = new Size(100, 28);
+            this.btnClose.TabIndex = 1;
+            this.btnClose.Text = "退出";
+            this.btnClose.UseVisualStyleBackColor = true;
+            this.btnClose.Click += new EventHandler(this.btnClose_Click);
+            // 
+            // lnkVbaDwonload
+            // 
+            this.lnkVbaDwonload.AutoSize = true;
+            this.lnkVbaDwonload.BackColor = Color.Transparent;
+            this.lnkVbaDwonload.Cursor = Cursors.Hand;
+            this.lnkVbaDwonload.Font = new Font("宋体", 11F);
+            this.lnkVbaDwonload.Location = new Point(155, 118);
+            this.lnkVbaDwonload.Name = "lnkVbaDwonload";
+            this.lnkVbaDwonload.Size = new Size(114, 15);
+            this.lnkVbaDwonload.TabIndex = 0;
+            this.lnkVbaDwonload.TabStop = true;
+            this.lnkVbaDwonload.Text = "VBA 安装包下载";
+            this.lnkVbaDwonload.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lnkVbaDwonload_LinkClicked);
+            this.lnkVbaDwonload.Click += new EventHandler(this.lnkVbaDwonload_Click);
+            // 
+            // labPrompt
+            // 
+            this.labPrompt.BackColor = Color.Transparent;
+            this.labPrompt.Font = new Font("宋体", 11F);
+            this.labPrompt.Location = new Point(30, 39);
+            this.labPrompt.Name = "labPrompt";
+            this.labPrompt.Size = new Size(369, 50);
+            this.labPrompt.TabIndex = 2;
+            this.labPrompt.Text = " ";
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.BackColor = Color.Transparent;
+            this.label1.Font = new Font("微软雅黑", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
+            this.label1.Location = new Point(12, 9);
+            this.label1.Name = "label1";
+            this.label1.Size = new Size(39, 20);
+            this.label1.TabIndex = 3;
+            this.label1.Text = "提示";
+            // 
+            // label2
+            // 
+            this.label2.BackColor = Color.Transparent;
+            this.label2.Image = Properties.Resources.login_closed;
+            this.label2.Location = new Point(393, -1);
+            this.label2.Name = "label2";
+            this.label2.Size = new Size(32, 21);
+            this.label2.TabIndex = 4;
+            this.label2.Click += new EventHandler(this.label2_Click);
+            this.label2.MouseEnter += new EventHandler(this.label2_MouseEnter);
+            this.label2.MouseLeave += new EventHandler(this.label2_MouseLeave);
+            // 
+            // VbaCheck
+            // 
+            this.AcceptButton = this.lnkVbaDwonload;
+            this.BackgroundImage = Properties.Resources.vbaCheck_gb;
+            this.BackgroundImageLayout = ImageLayout.Stretch;
+            this.CancelButton = this.btnClose;
+            this.ClientSize = new Size(425, 199);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labPrompt);
+            this.Controls.Add(this.lnkVbaDwonload);
+            this.Controls.Add(this.btnClose);
+            this.Font = new Font("宋体", 11F);
+            this.FormBorderStyle = FormBorderStyle.None;
+            this.Name = "VbaCheck";
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Load += new EventHandler(this.VbaCheck_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}
