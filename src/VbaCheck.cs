@@ -110,12 +110,6 @@ namespace CadSign
             this.Close();
         }
 
-        private void lnkVbaDwonload_Click(object sender, EventArgs e)
-        {
-            Process.Start(this.vbaLink);
-            Close();
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -160,7 +154,6 @@ namespace CadSign
             this.lnkVbaDwonload.TabStop = true;
             this.lnkVbaDwonload.Text = "VBA 安装包下载";
             this.lnkVbaDwonload.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lnkVbaDwonload_LinkClicked);
-            this.lnkVbaDwonload.Click += new EventHandler(this.lnkVbaDwonload_Click);
             // 
             // labPrompt
             // 

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -59,6 +61,27 @@ namespace CadSign.Tests
             Assert.NotEqual(normal, hover);
             Assert.Equal(normal, left);
             Assert.Equal(DialogResult.Cancel, result);
+        }
+
+        [Fact]
+        public void LinkClickStartsLinkOnceAndCloses()
+        {
+            string log = Path.GetTempFileName();
+            string script = log + ".sh";
+            File.WriteAllText(script, "#!/bin/sh\necho started >> " + log + "\n");
+            Process.Start("chmod", "+x " + script).WaitForExit();
+            VbaCheck dialog = new VbaCheck("prompt", script, true);
+            DialogResult result = Show(dialog, () => Click(Field<LinkLabel>(dialog, "lnkVbaDwonload"), 10, 7));
+            for (int i = 0; i < 100 && new FileInfo(log).Length == 0; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+
+            System.Threading.Thread.Sleep(1000);
+            Assert.Single(File.ReadAllLines(log));
+            Assert.Equal(DialogResult.Cancel, result);
+            File.Delete(log);
+            File.Delete(script);
         }
 
         /// <summary>
