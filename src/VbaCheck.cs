@@ -24,7 +24,7 @@ namespace CadSign
 
         private IContainer components;
         private Button btnClose;
-        private LinkLabel lnkVbaDwonload;
+        private LinkLabel lnkVbaDownload;
         private Label labPrompt;
         private Label label1;
         private Label label2;
@@ -65,7 +65,7 @@ namespace CadSign
             this.InitializeComponent();
             this.labPrompt.Text = prompt;
             this.vbaLink = link;
-            this.lnkVbaDwonload.Visible = LoadLinkVisble;
+            this.lnkVbaDownload.Visible = LoadLinkVisble;
         }
 
         #region
@@ -75,7 +75,7 @@ namespace CadSign
             Close();
         }
 
-        private void lnkVbaDwonload_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lnkVbaDownload_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Process.Start(this.vbaLink);
             Close();
@@ -86,7 +86,7 @@ namespace CadSign
         {
             // The link has tab index 0 and would take first focus; when it is hidden, the exit
             // button gets focus instead.
-            if (!lnkVbaDwonload.Visible)
+            if (!lnkVbaDownload.Visible)
             {
                 btnClose.Focus();
             }
@@ -122,7 +122,7 @@ namespace CadSign
         private void InitializeComponent()
         {
             this.btnClose = new Button();
-            this.lnkVbaDwonload = new LinkLabel();
+            this.lnkVbaDownload = new LinkLabel();
             this.labPrompt = new Label();
             this.label1 = new Label();
             this.label2 = new Label();
@@ -141,19 +141,19 @@ namespace CadSign
             this.btnClose.UseVisualStyleBackColor = true;
             this.btnClose.Click += new EventHandler(this.btnClose_Click);
             // 
-            // lnkVbaDwonload
+            // lnkVbaDownload
             // 
-            this.lnkVbaDwonload.AutoSize = true;
-            this.lnkVbaDwonload.BackColor = Color.Transparent;
-            this.lnkVbaDwonload.Cursor = Cursors.Hand;
-            this.lnkVbaDwonload.Font = new Font("宋体", 11F);
-            this.lnkVbaDwonload.Location = new Point(155, 118);
-            this.lnkVbaDwonload.Name = "lnkVbaDwonload";
-            this.lnkVbaDwonload.Size = new Size(114, 15);
-            this.lnkVbaDwonload.TabIndex = 0;
-            this.lnkVbaDwonload.TabStop = true;
-            this.lnkVbaDwonload.Text = "VBA 安装包下载";
-            this.lnkVbaDwonload.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lnkVbaDwonload_LinkClicked);
+            this.lnkVbaDownload.AutoSize = true;
+            this.lnkVbaDownload.BackColor = Color.Transparent;
+            this.lnkVbaDownload.Cursor = Cursors.Hand;
+            this.lnkVbaDownload.Font = new Font("宋体", 11F);
+            this.lnkVbaDownload.Location = new Point(155, 118);
+            this.lnkVbaDownload.Name = "lnkVbaDownload";
+            this.lnkVbaDownload.Size = new Size(114, 15);
+            this.lnkVbaDownload.TabIndex = 0;
+            this.lnkVbaDownload.TabStop = true;
+            this.lnkVbaDownload.Text = "VBA 安装包下载";
+            this.lnkVbaDownload.LinkClicked += new LinkLabelLinkClickedEventHandler(this.lnkVbaDownload_LinkClicked);
             // 
             // labPrompt
             // 
@@ -190,7 +190,7 @@ namespace CadSign
             // 
             // VbaCheck
             // 
-            this.AcceptButton = this.lnkVbaDwonload;
+            this.AcceptButton = this.lnkVbaDownload;
             this.BackgroundImage = Properties.Resources.vbaCheck_gb;
             this.BackgroundImageLayout = ImageLayout.Stretch;
             this.CancelButton = this.btnClose;
@@ -198,7 +198,7 @@ namespace CadSign
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.labPrompt);
-            this.Controls.Add(this.lnkVbaDwonload);
+            this.Controls.Add(this.lnkVbaDownload);
             this.Controls.Add(this.btnClose);
             this.Font = new Font("宋体", 11F);
             this.FormBorderStyle = FormBorderStyle.None;

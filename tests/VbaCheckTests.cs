@@ -21,13 +21,13 @@ namespace CadSign.Tests
             Control focused = null;
             Show(dialog, () =>
             {
-                shownLink = Field<LinkLabel>(dialog, "lnkVbaDwonload").Visible;
+                shownLink = Field<LinkLabel>(dialog, "lnkVbaDownload").Visible;
                 focused = dialog.ActiveControl;
             });
 
             Assert.Equal("未检测到 VBA", Field<Label>(dialog, "labPrompt").Text);
             Assert.Equal(linkVisible, shownLink);
-            Assert.Same(linkVisible ? (Control)Field<LinkLabel>(dialog, "lnkVbaDwonload") : Field<Button>(dialog, "btnClose"), focused);
+            Assert.Same(linkVisible ? (Control)Field<LinkLabel>(dialog, "lnkVbaDownload") : Field<Button>(dialog, "btnClose"), focused);
         }
 
         [Fact]
@@ -71,7 +71,7 @@ namespace CadSign.Tests
             File.WriteAllText(script, "#!/bin/sh\necho started >> " + log + "\n");
             Process.Start("chmod", "+x " + script).WaitForExit();
             VbaCheck dialog = new VbaCheck("prompt", script, true);
-            DialogResult result = Show(dialog, () => Click(Field<LinkLabel>(dialog, "lnkVbaDwonload"), 10, 7));
+            DialogResult result = Show(dialog, () => Click(Field<LinkLabel>(dialog, "lnkVbaDownload"), 10, 7));
             for (int i = 0; i < 100 && new FileInfo(log).Length == 0; i++)
             {
                 System.Threading.Thread.Sleep(100);
