@@ -26,8 +26,8 @@ namespace CadSign
         private Button btnClose;
         private LinkLabel lnkVbaDownload;
         private Label labPrompt;
-        private Label label1;
-        private Label label2;
+        private Label labTitle;
+        private Label labCloseIcon;
 
         protected override void WndProc(ref Message m)
         {
@@ -92,20 +92,20 @@ namespace CadSign
             }
         }
 
-        private void label2_MouseEnter(object sender, EventArgs e)
+        private void labCloseIcon_MouseEnter(object sender, EventArgs e)
         {
             // Swaps the close icon to its hover image; MouseLeave restores the normal one.
             Label a = sender as Label;
             a.Image = Properties.Resources.login_closed_hov;
         }
 
-        private void label2_MouseLeave(object sender, EventArgs e)
+        private void labCloseIcon_MouseLeave(object sender, EventArgs e)
         {
             Label a = sender as Label;
             a.Image = Properties.Resources.login_closed;
         }
 
-        private void label2_Click(object sender, EventArgs e)
+        private void labCloseIcon_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -124,8 +124,8 @@ namespace CadSign
             this.btnClose = new Button();
             this.lnkVbaDownload = new LinkLabel();
             this.labPrompt = new Label();
-            this.label1 = new Label();
-            this.label2 = new Label();
+            this.labTitle = new Label();
+            this.labCloseIcon = new Label();
             this.SuspendLayout();
             // 
             // btnClose
@@ -165,28 +165,28 @@ namespace CadSign
             this.labPrompt.TabIndex = 2;
             this.labPrompt.Text = " ";
             // 
-            // label1
+            // labTitle
             // 
-            this.label1.AutoSize = true;
-            this.label1.BackColor = Color.Transparent;
-            this.label1.Font = new Font("微软雅黑", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
-            this.label1.Location = new Point(12, 9);
-            this.label1.Name = "label1";
-            this.label1.Size = new Size(39, 20);
-            this.label1.TabIndex = 3;
-            this.label1.Text = "提示";
+            this.labTitle.AutoSize = true;
+            this.labTitle.BackColor = Color.Transparent;
+            this.labTitle.Font = new Font("微软雅黑", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
+            this.labTitle.Location = new Point(12, 9);
+            this.labTitle.Name = "labTitle";
+            this.labTitle.Size = new Size(39, 20);
+            this.labTitle.TabIndex = 3;
+            this.labTitle.Text = "提示";
             // 
-            // label2
+            // labCloseIcon
             // 
-            this.label2.BackColor = Color.Transparent;
-            this.label2.Image = Properties.Resources.login_closed;
-            this.label2.Location = new Point(393, -1);
-            this.label2.Name = "label2";
-            this.label2.Size = new Size(32, 21);
-            this.label2.TabIndex = 4;
-            this.label2.Click += new EventHandler(this.label2_Click);
-            this.label2.MouseEnter += new EventHandler(this.label2_MouseEnter);
-            this.label2.MouseLeave += new EventHandler(this.label2_MouseLeave);
+            this.labCloseIcon.BackColor = Color.Transparent;
+            this.labCloseIcon.Image = Properties.Resources.login_closed;
+            this.labCloseIcon.Location = new Point(393, -1);
+            this.labCloseIcon.Name = "labCloseIcon";
+            this.labCloseIcon.Size = new Size(32, 21);
+            this.labCloseIcon.TabIndex = 4;
+            this.labCloseIcon.Click += new EventHandler(this.labCloseIcon_Click);
+            this.labCloseIcon.MouseEnter += new EventHandler(this.labCloseIcon_MouseEnter);
+            this.labCloseIcon.MouseLeave += new EventHandler(this.labCloseIcon_MouseLeave);
             // 
             // VbaCheck
             // 
@@ -195,8 +195,8 @@ namespace CadSign
             this.BackgroundImageLayout = ImageLayout.Stretch;
             this.CancelButton = this.btnClose;
             this.ClientSize = new Size(425, 199);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labCloseIcon);
+            this.Controls.Add(this.labTitle);
             this.Controls.Add(this.labPrompt);
             this.Controls.Add(this.lnkVbaDownload);
             this.Controls.Add(this.btnClose);

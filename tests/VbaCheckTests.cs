@@ -44,7 +44,7 @@ namespace CadSign.Tests
         public void CloseIconSwapsImageUnderPointerAndCloses()
         {
             VbaCheck dialog = new VbaCheck("prompt", "link", true);
-            Label icon = Field<Label>(dialog, "label2");
+            Label icon = Field<Label>(dialog, "labCloseIcon");
             Color normal = Color.Empty;
             Color hover = Color.Empty;
             Color left = Color.Empty;
