@@ -57,15 +57,15 @@ namespace CadSign
         }
 
         /// <summary>
-        /// The link is opened only when the download link is clicked; LoadLinkVisble false hides
+        /// The link is opened only when the download link is clicked; loadLinkVisible false hides
         /// that link.
         /// </summary>
-        public VbaCheck(string prompt, string link,bool LoadLinkVisble)
+        public VbaCheck(string prompt, string link, bool loadLinkVisible)
         {
             this.InitializeComponent();
             this.labPrompt.Text = prompt;
             this.vbaLink = link;
-            this.lnkVbaDownload.Visible = LoadLinkVisble;
+            this.lnkVbaDownload.Visible = loadLinkVisible;
         }
 
         #region
