@@ -95,14 +95,12 @@ namespace CadSign
         private void labCloseIcon_MouseEnter(object sender, EventArgs e)
         {
             // Swaps the close icon to its hover image; MouseLeave restores the normal one.
-            Label a = sender as Label;
-            a.Image = Properties.Resources.login_closed_hov;
+            this.labCloseIcon.Image = Properties.Resources.login_closed_hov;
         }
 
         private void labCloseIcon_MouseLeave(object sender, EventArgs e)
         {
-            Label a = sender as Label;
-            a.Image = Properties.Resources.login_closed;
+            this.labCloseIcon.Image = Properties.Resources.login_closed;
         }
 
         private void labCloseIcon_Click(object sender, EventArgs e)
