@@ -167,7 +167,7 @@ namespace CadSign
             // 
             this.labTitle.AutoSize = true;
             this.labTitle.BackColor = Color.Transparent;
-            this.labTitle.Font = new Font("微软雅黑", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
+            this.labTitle.Font = new Font("微软雅黑", 11.25F, FontStyle.Regular, GraphicsUnit.Point, 134);
             this.labTitle.Location = new Point(12, 9);
             this.labTitle.Name = "labTitle";
             this.labTitle.Size = new Size(39, 20);
